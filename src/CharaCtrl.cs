@@ -388,7 +388,7 @@ public class CharaCtrl : MonoBehaviour
 
         //------------
         //
-        if (ParentCharaCtrlCenter.MainChara[ParentCharaCtrlCenter.MainCharaState] != this)
+        if (ParentCharaCtrlCenter.MainChara[ParentCharaCtrlCenter.MainCharaState] != gameObject)
         {
             // Only the body currently picked by the control center stays active. Every other body
             // of the same fighter switches itself off.

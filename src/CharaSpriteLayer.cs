@@ -1,5 +1,4 @@
 using UnityEngine;
-using ls;
 
 //这个脚本用于给角色上的那张精灵图控制层级
 public class CharaSpriteLayer : MonoBehaviour

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ls;
 using Cinemachine;
 
 public class EffectCtrl : MonoBehaviour
