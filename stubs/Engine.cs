@@ -307,7 +307,10 @@ namespace UnityEngine
         public static void DeleteAll()
         {
             Values.Clear();
-            File.Delete(FilePath);
+            if (File.Exists(FilePath))
+            {
+                File.Delete(FilePath);
+            }
         }
 
         internal static void Reload()
@@ -320,7 +323,7 @@ namespace UnityEngine
             foreach (string line in File.ReadAllLines(FilePath))
             {
                 string[] part = line.Split('\t');
-                values[part[1]] = part[0] == "i" ? int.Parse(part[2], CultureInfo.InvariantCulture) : float.Parse(part[2], CultureInfo.InvariantCulture);
+                values[part[1]] = part[0] == "i" ? (object)int.Parse(part[2], CultureInfo.InvariantCulture) : float.Parse(part[2], CultureInfo.InvariantCulture);
             }
         }
     }
