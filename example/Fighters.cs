@@ -25,7 +25,7 @@ public static class Fighters
         ("L", Clip(0.4f, "0:LNumSubtract:1 0:AddMp:-10 0.1:AddAttacker:1 0.4:GotoIdle")),
         ("U", Clip(0.5f, "0:UNumSubtract:1 0:AddMp:-20 0.1:AddAttacker:2 0.5:GotoIdle")),
         ("I", Clip(0.5f, "0:INumSubtract:1 0:AddMp:-20 0.1:AddAttacker:3 0.5:GotoIdle")),
-        ("H", Clip(0.8f, "0:HNumSubtract:1 0:AddMp:-30 0:AddFireMp:-50 0.2:AddAttacker:4 0.2:AddEffect:0 0.2:DoImpulse:1 0.8:GotoIdle")),
+        ("H", Clip(0.8f, "0:HNumSubtract:1 0:PlayAudioClip:0 0:AddMp:-30 0:AddFireMp:-50 0.2:AddAttacker:4 0.2:AddEffect:0 0.2:DoImpulse:1 0.8:GotoIdle")),
         ("JAir", Clip(0.3f, "0:JAirNumSubtract:1 0.05:AddAttacker:0 0.3:GotoIdle")),
         ("LAir", Clip(0.4f, "0:LAirNumSubtract:1 0:AddMp:-10 0.1:AddAttacker:1 0.4:GotoIdle")),
         ("UAir", Clip(0.4f, "0:UAirNumSubtract:1 0:AddMp:-20 0:MoveZ:-60 0:AddAttacker:5 0.4:GotoIdle")),
@@ -40,7 +40,8 @@ public static class Fighters
     {
         CharaCtrlCenter center = Root("Shifter");
         CharaCtrl human = Form(center, "Shifter", true, ("P", Clip(0.3f, PCost + "0.3:ChangeCharaState:1")));
-        CharaCtrl beast = Form(center, "ShifterBeast", false, ("P", Clip(0.3f, PCost + "0.3:ChangeCharaState:0")));
+        CharaCtrl beast = Form(center, "ShifterBeast", false, ("P", Clip(0.3f, "0:PNumSubtract:1 0:AddMp:-30 0.3:ChangeCharaState:0")));
+        beast.pFireMp = 0;
         beast.maxHp = 400;
         beast.maxMp = 60;
         beast.maxFireMp = 60;
@@ -127,7 +128,7 @@ public static class Fighters
         Transform part = c.CharaPart.transform;
         Transform ground = c.GroundPart.transform;
         c.Campos = Obj("Campos", go.transform, 0, 2).transform;
-        c.bdPos = new[] { Obj("BdGround", ground).transform, Obj("BdHeight", part, 0, 2).transform };
+        c.bdPos = new[] { Obj("BdGround", ground).transform, Obj("BdHeight", part).transform };
         c.TouchFloorPos = Obj("TouchFloor", part).transform;
         c.TPTransform = new[] { Obj("TPGround", ground, 6, 0).transform, Obj("TPHeight", part).transform };
         SpriteRenderer sprite = Add<SpriteRenderer>("Sprite", part);
@@ -198,7 +199,10 @@ public static class Fighters
             }),
             Attackers(root, name + "Rush", c, aheadGround, aheadHeight, 2, a =>
             {
-                Strike(Hit(a, 2, 3, 0, 2, sparks), null, 25, 20, 0, 1, 0.4f, 10, 0, 0);
+                AtmAttacker grab = Hit(a, 2, 3, 0, 2, sparks);
+                Strike(grab, null, 25, 20, 0, 1, 0.4f, 10, 0, 0);
+                grab.isCatching = true;
+                grab.CatchingSpeed = 20;
                 AtmSetAttackToPlayAttacker hold = Add<AtmSetAttackToPlayAttacker>("Hold", a.AttackerCharaPart.transform);
                 hold.ParentAttackerCtrl = a;
                 hold.tmpAttackPos = new[] { a.AttackerGroundPart.transform };
@@ -296,7 +300,7 @@ public static class Fighters
         c.hCD = 8;
         c.hMp = 30;
         c.hFireMp = 50;
-        c.pCD = 10;
+        c.pCD = 4;
         c.pMp = 30;
         c.pFireMp = 80;
         c.maxJAirNum = 2;

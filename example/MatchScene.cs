@@ -14,6 +14,7 @@ public static partial class Scenes
     public static CameraFollow Camera;
     public static SingleMapSelect[] MapButtons;
     public static SingleCharaSelect[] CharaButtons;
+    public static SkillInputButtonFollow SkillTip;
 
     static void BuildMatch(int gameMode)
     {
@@ -197,7 +198,8 @@ public static partial class Scenes
         Camera.TrueInputButton = Ui("TrueInputButton", hud);
         Camera.YaoGan = Ui("YaoGan", Camera.InputButton.transform).AddComponent<ScrollCircle>();
         Camera.YaoGan.content = (RectTransform)Ui("Knob", Camera.YaoGan.transform).transform;
-        Add<SkillInputButtonFollow>("SkillTip", hud).FollowedButtonTransform = Ui("ButtonJ", Camera.InputButton.transform, 300, -200).transform;
+        SkillTip = Add<SkillInputButtonFollow>("SkillTip", hud);
+        SkillTip.FollowedButtonTransform = Ui("ButtonJ", Camera.InputButton.transform, 300, -200).transform;
 
         Camera.HeadIconImage = Img("HeadIcon", hud);
         Camera.Hp = Img("Hp", hud);

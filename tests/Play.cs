@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -80,5 +81,41 @@ public abstract class Play : IDisposable
         game.StartGame();
         Engine.Run(2.1f);
         return game;
+    }
+
+    protected GameCtrl game;
+    protected CharaCtrl p1;
+    protected CharaCtrl foe;
+
+    /// <summary>P1 (team 1) and a second player or a computer (team 2) face to face.</summary>
+    protected void Duel(float gap, int p1Chara = 0, int foeChara = 0, int foeMode = 2)
+    {
+        game = Start("TrainingMode", (1, p1Chara, 1), (2, foeChara, foeMode));
+        p1 = game.CharaCenterInSceneTeam1[0].MainCharaCtrl;
+        foe = game.CharaCenterInSceneTeam2[0].MainCharaCtrl;
+        p1.transform.position = new Vector3(0, 0, 0);
+        foe.transform.position = new Vector3(gap, 0, 0);
+        p1.direction1 = 1;
+        foe.direction1 = -1;
+        Engine.Run(0.1f);
+    }
+
+    protected static bool Is(CharaCtrl c, string state)
+    {
+        return c.CheckAnimationIsPlaying(state) == 1;
+    }
+
+    protected static int Active(CharaCtrl c, int pool)
+    {
+        return c.attackerObjectPools[pool].attackers.Count(a => a.gameObject.activeSelf);
+    }
+
+    protected static void Until(Func<bool> done, float seconds = 3)
+    {
+        for (int i = 0; i < seconds * 60 && !done(); i++)
+        {
+            Engine.Frame();
+        }
+        Assert.True(done());
     }
 }
