@@ -42,12 +42,6 @@ namespace UnityEngine
             bools[name] = value;
         }
 
-        // Host side.
-        public bool GetBool(string name)
-        {
-            return bools.TryGetValue(name, out bool v) && v;
-        }
-
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             return new AnimatorStateInfo(Current);

@@ -88,6 +88,12 @@ public class FightTests : Play
         Assert.Contains(p1.effectObjectPools[0].effects, e => e.gameObject.activeSelf);
         Engine.Run(0.6f);
         Assert.Equal(3, p1.jNum);
+        Input.Press("J");
+        Engine.Run(0.3f);
+        Input.Release("J");
+        Assert.True(Is(p1, "JCombo"));
+        Assert.Equal(1, p1.jNum);
+        Engine.Run(0.4f);
 
         Press("L");
         Engine.Run(0.3f);
