@@ -1,13 +1,15 @@
 using System;
+using System.Linq;
 using Cinemachine;
 using UnityEngine;
 using UnityEngine.UI;
 using static Build;
 
 /// <summary>
-/// The fighter prefabs, kept inactive as GameCtrl expects. A root CharaCtrlCenter holds the forms;
-/// a form is a CharaCtrl whose animator clips call its methods by name as the engine's animation
-/// events would, with its own attacker and effect pools beside it under the root.
+/// The fighter prefabs, kept inactive as GameCtrl expects. A root CharaCtrlCenter holds the forms,
+/// all active, as GameCtrl picks one and the others switch themselves off; a form is a CharaCtrl
+/// whose animator clips call its methods by name as the engine's animation events would, with its
+/// own attacker and effect pools beside it under the root.
 /// </summary>
 public static class Fighters
 {
@@ -42,8 +44,8 @@ public static class Fighters
     public static GameObject Shifter()
     {
         CharaCtrlCenter center = Root("Shifter");
-        CharaCtrl human = Form(center, "Shifter", true, ("P", Clip(0.3f, PCost + "0.3:ChangeCharaState:1")));
-        CharaCtrl beast = Form(center, "ShifterBeast", false, ("P", Clip(0.3f, "0:PNumSubtract:1 0:AddMp:-30 0.3:ChangeCharaState:0")));
+        CharaCtrl human = Form(center, "Shifter", ("P", Clip(0.3f, PCost + "0.3:ChangeCharaState:1")));
+        CharaCtrl beast = Form(center, "ShifterBeast", ("P", Clip(0.3f, "0:PNumSubtract:1 0:AddMp:-30 0.3:ChangeCharaState:0")));
         beast.pFireMp = 0;
         beast.maxHp = 400;
         beast.maxMp = 60;
@@ -57,7 +59,7 @@ public static class Fighters
     public static GameObject Ringmaster()
     {
         CharaCtrlCenter center = Root("Ringmaster");
-        CharaCtrl form = Form(center, "Ringmaster", true,
+        CharaCtrl form = Form(center, "Ringmaster",
             ("J", Clip(0.01f, "0:LunHuan_J_GotoAndPlay")),
             ("J1", Clip(0.3f, "0:JNumSubtract:1 0:LunHuan_SetJ:1 0.05:AddAttacker:0 0.3:GotoIdle")),
             ("J2", Clip(0.3f, "0:JNumSubtract:1 0:LunHuan_SetJ:2 0.05:AddAttacker:0 0.3:GotoIdle")),
@@ -73,24 +75,30 @@ public static class Fighters
         return center.gameObject;
     }
 
-    /// <summary>Spikes hurt on contact, and an enemy stepping in front sets off a counter.</summary>
+    /// <summary>Spikes hurt on contact, and an enemy stepping in front during I sets off a counter.</summary>
     public static GameObject Spiker()
     {
         CharaCtrlCenter center = Root("Spiker");
-        CharaCtrl form = Form(center, "Spiker", true,
+        CharaCtrl form = Form(center, "Spiker",
+            ("I", Clip(0.4f, "0:INumSubtract:1 0:AddMp:-20 0:ImmediateStopMoveXY 0:AddAttacker:6 0.4:GotoIdle")),
             ("Counter", Clip(0.4f, "0.05:AddAttacker:0 0.4:GotoIdle")),
             ("P", Clip(0.4f, PCost + "0:GenerateSuperShield:150 0.4:GotoIdle")));
         form.weight = 14;
-        Transform part = form.CharaPart.transform;
-        AtmChara spikes = Add<AtmChara>("Spikes", part);
+        AtmChara spikes = Add<AtmChara>("Spikes", form.CharaPart.transform);
         Strike(spikes, form, 15, 10, 0, 0, 0.2f, 10, 0, 0);
         Box(spikes.gameObject, 2.4f, 4.4f, 0, 2, null);
-        AtmSetAttackToPlayChara counter = Add<AtmSetAttackToPlayChara>("CounterSense", part);
-        counter.ParentCharaCtrl = form;
-        counter.tmpAttackPos = new[] { form.bdPos[0] };
-        counter.setAttackToPlay = "Counter";
-        counter.scopeUp = counter.scopeDown = 2;
-        Box(counter.gameObject, 3, 4, 2.5f, 2, null);
+        // The counter's sense lives only as long as the stance of I: a pooled attacker.
+        AttackerObjectPool sense = Attackers(center.transform, "SpikerSense", form, form.bdPos[0], form.bdPos[1], 1, a =>
+        {
+            AtmSetAttackToPlayChara counter = Add<AtmSetAttackToPlayChara>("CounterSense", a.AttackerCharaPart.transform);
+            counter.ParentCharaCtrl = form;
+            counter.tmpAttackPos = new[] { a.AttackerGroundPart.transform };
+            counter.setAttackToPlay = "Counter";
+            counter.scopeUp = counter.scopeDown = 2;
+            Box(counter.gameObject, 3, 4, 2.5f, 2, null);
+            Anim(a.gameObject, "sense", ("sense", Clip(0.4f, "0.4:End")));
+        });
+        form.attackerObjectPools = form.attackerObjectPools.Append(sense).ToArray();
         center.MainChara = new[] { form.gameObject };
         return center.gameObject;
     }
@@ -108,9 +116,9 @@ public static class Fighters
         return center;
     }
 
-    static CharaCtrl Form(CharaCtrlCenter center, string name, bool active, params (string, AnimationClip)[] own)
+    static CharaCtrl Form(CharaCtrlCenter center, string name, params (string, AnimationClip)[] own)
     {
-        GameObject go = Obj(name, center.transform, 0, 0, active);
+        GameObject go = Obj(name, center.transform);
         CharaCtrl c = go.AddComponent<CharaCtrl>();
         c.ParentCharaCtrlCenter = center;
         c.CharaName = name;

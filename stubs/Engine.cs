@@ -262,7 +262,7 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         // Host side: where Save writes and a new start reads back.
-        public static string FilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity-stand-in", "PlayerPrefs.txt");
+        public static string FilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "unity-stand-in", "PlayerPrefs.txt");
 
         static Dictionary<string, object> values;
 

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (not Unity): 2D physics without gravity or solid collisions.
 // Rigidbody2D.velocity moves its object each fixed step; overlapping box colliders, at least one
-// a trigger, send OnTriggerEnter2D, OnTriggerStay2D and OnTriggerExit2D.
+// a trigger, send OnTriggerEnter2D on the first step of a contact, OnTriggerStay2D on the steps
+// after it and OnTriggerExit2D when it ends.
 using System;
 using System.Collections.Generic;
 
@@ -85,11 +86,7 @@ namespace UnityEngine
             }
             foreach ((BoxCollider2D, BoxCollider2D) pair in now)
             {
-                if (!Has(contacts, pair))
-                {
-                    Send(pair, "OnTriggerEnter2D");
-                }
-                Send(pair, "OnTriggerStay2D");
+                Send(pair, Has(contacts, pair) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
             }
             contacts.Clear();
             contacts.AddRange(now);

@@ -160,14 +160,19 @@ public class FightTests : Play
     }
 
     [Fact]
-    public void F5_KnockedOutFighterIsCountedOnceAndRespawnsWhole()
+    public void F5_KnockedOutFighterIsCountedOnceAndRespawnsWholeWhenWalkedInto()
     {
-        Duel(2.5f);
+        Duel(2.5f, 0, 2);
         foe.jNum = 0;
         KnockOut();
         Assert.Equal((1, 1), (game.CharaCenterInSceneTeam2[0].deathNum, game.CharaCenterInSceneTeam1[0].killNum));
         Assert.Contains(foe.deathSound, foe.AdManager.ad.oneShots);
-        Engine.Run(2);
+        p1.transform.position = foe.transform.position - new Vector3(8, 0, 0);
+        Input.SetAxis("Horizontal", 1);
+        Engine.Run(1);
+        Input.SetAxis("Horizontal", 0);
+        Assert.InRange(p1.transform.position.x, foe.transform.position.x - 2.5f, foe.transform.position.x);
+        Engine.Run(1);
         Assert.True(Is(foe, "die"));
         Assert.InRange(foe.RebornBar.localScale.x, 0.5f, 0.8f);
         Until(() => Is(foe, "idle"), 1.5f);
@@ -368,10 +373,13 @@ public class FightTests : Play
     }
 
     [Fact]
-    public void Contact_SpikesHurtAndAnEnemyInFrontSetsOffTheCounter()
+    public void Contact_SpikesHurtAndAnEnemyInFrontDuringISetsOffTheCounter()
     {
         Duel(6, 0, 2);
         Input.SetAxis("Horizontal", 1);
+        Engine.Run(0.3f);
+        Assert.False(Is(foe, "Counter"));
+        Press("IP2");
         Until(() => Is(foe, "Counter"), 1);
         Until(() => p1.hp < 300, 1);
         Assert.Same(foe, p1.BeenAttackedChara);

@@ -124,6 +124,7 @@ public class MatchSetupTests : Play
         Load("Main");
         MainBgmCtrl music = Scenes.Music;
         GameCtrl game = Pick("ClassicMode", (1, 0, 1), (1, 1, 3), (2, 1, 3));
+        game.CharaIconList[1].GetComponent<CharaIconCtrlCenter>().CharaState = 1;
         game.StartGame();
         Assert.False(game.CanvasSelectUI.activeSelf);
         Assert.True(music.isPause);
@@ -140,7 +141,7 @@ public class MatchSetupTests : Play
 
         CharaCtrlCenter p1 = game.CharaCenterInSceneTeam1[0];
         CharaCtrlCenter ally = game.CharaCenterInSceneTeam1[1];
-        Assert.Equal((1, 1, "Shifter"), (p1.team, p1.playMode, p1.MainCharaCtrl.CharaName));
+        Assert.Equal((1, 1, "ShifterBeast", false), (p1.team, p1.playMode, p1.MainCharaCtrl.CharaName, p1.MainChara[0].activeSelf));
         Assert.Equal((1, 3, 1, "Ringmaster"), (ally.team, ally.playMode, ally.comLevel, ally.MainCharaCtrl.CharaName));
         Assert.True(p1.gameObject.activeSelf);
         Vector3 home = game.TheMapCtrl.CharaTeam1Pos.position;

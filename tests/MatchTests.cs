@@ -24,6 +24,10 @@ public class MatchTests : Play
         p1.transform.position = new Vector3(-30, 0, 0);
         Engine.Run(0.1f);
         Assert.Equal(home, map.Team2TargetMapPos.position);
+
+        game = Start("TrainingMode", (1, 0, 1), (1, 1, 3));
+        CharaCtrl ally = game.CharaCenterInSceneTeam1[1].MainCharaCtrl;
+        Until(() => ally.transform.position.x > game.TheMapCtrl.Team1TargetMapPos.position.x - 4, 8);
     }
 
     [Fact]
