@@ -333,7 +333,7 @@ public static class Fighters
         EffectObjectPool pool = Add<EffectObjectPool>(name, root);
         pool.EffectPos = new[] { ground, height };
         pool.effects = new EffectCtrl[2];
-        pool.effectsNum = 1;
+        pool.effectsNum = 2;
         for (int i = 0; i < 2; i++)
         {
             EffectCtrl effect = Obj(name + i, pool.transform, 0, 0, false).AddComponent<EffectCtrl>();
@@ -350,7 +350,7 @@ public static class Fighters
         AttackerObjectPool pool = Add<AttackerObjectPool>(name, root);
         pool.AttackerPos = new[] { ground, height };
         pool.attackers = new Attacker[count];
-        pool.attackersNum = count - 1;
+        pool.attackersNum = count;
         pool.ParentCharaCtrl = owner;
         for (int i = 0; i < count; i++)
         {

@@ -16,7 +16,7 @@ public static partial class Scenes
     public static SingleCharaSelect[] CharaButtons;
     public static SkillInputButtonFollow SkillTip;
 
-    static void BuildMatch(int gameMode)
+    public static void BuildMatch(int gameMode)
     {
         Transform canvas = Ui("Canvas", null).transform;
         GameObject gameObject = Obj("GameCtrl", null);

@@ -68,9 +68,8 @@ public class AttackerObjectPool : MonoBehaviour
 
         }
 
-        // tmp resets only after it exceeds attackersNum, so attackersNum must be at most the array
-        // length minus one.
-        if (tmp > attackersNum)
+        // tmp returns to 0 once it reaches attackersNum, the number of pooled attackers.
+        if (tmp >= attackersNum)
         {
             tmp = 0;
         }

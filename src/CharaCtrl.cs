@@ -2629,8 +2629,8 @@ public class CharaCtrl : MonoBehaviour
                     }
                     else
                     {
-                        tmpShield = 0;
                         superShield -= tmp - tmpShield;
+                        tmpShield = 0;
                     }
 
                     // A hit the shield fully absorbs still costs 20% of that amount in hp.

@@ -41,9 +41,9 @@ public class EffectObjectPool : MonoBehaviour
         }
 
 
-        // The reset happens after tmp passes effectsNum. With effectsNum 3, the slots 0 to 3 are
+        // The reset happens when tmp reaches effectsNum. With effectsNum 3, the slots 0 to 2 are
         // used before tmp returns to 0.
-        if (tmp > effectsNum)
+        if (tmp >= effectsNum)
         {
             tmp = 0;
         }
@@ -81,7 +81,7 @@ public class EffectObjectPool : MonoBehaviour
         }
 
 
-        if (tmp > effectsNum)
+        if (tmp >= effectsNum)
         {
             tmp = 0;
         }

@@ -933,6 +933,8 @@ public class GameCtrl : MonoBehaviour
                     CharaInSceneTeam4[CharaInTeam].SetActive(true);
                 }
 
+                SetCameraFollowTarget();
+
                 // Waits after each slot index, so four slots take about two seconds of scaled
                 // time; with Time.timeScale at 0 the wait never ends.
                 yield return new WaitForSeconds(0.5f);
@@ -1008,7 +1010,7 @@ public class GameCtrl : MonoBehaviour
 
     /// <summary>
     /// SetCameraFollowTarget runs right after the coroutine starts, when at most the slot 0
-    /// characters exist, so following a later slot finds null and sets no target.
+    /// characters exist; the coroutine sets a later slot's target once that slot has spawned.
     /// </summary>
     public void StartGame()
     {

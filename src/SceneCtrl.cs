@@ -49,10 +49,6 @@ public class SceneCtrl : MonoBehaviour
             {
                 LoadingSlider.fillAmount = 1.0f;
                 operation.allowSceneActivation = true;
-
-                // This also starts a second, synchronous load of the same scene, and it is called
-                // again on every frame until isDone.
-                SceneManager.LoadScene(c);
             }       
             yield return null;
         }

@@ -33,7 +33,7 @@ public class SingleCharaSelect : MonoBehaviour
     void FixedUpdate()
     {
         GetIcon();
-        if(TheCharaSelectList != null)
+        if(TheCharaSelectList != null && GameController != null)
         {
             // The icon is looked up again on every physics step by the 1-based charaID, so
             // CharaIconList needs one entry past the highest ID.
@@ -109,13 +109,12 @@ public class SingleCharaSelect : MonoBehaviour
             }
         }
 
-        // From here on the code uses GameController without the earlier null check.
-        if(GameController.CharaGuangBiao != null)
+        if(GameController != null && GameController.CharaGuangBiao != null)
         {
             GameController.CharaGuangBiao.position = new Vector2(this.transform.position.x, this.transform.position.y);
         }
 
-        if (GameController.GameCtrlAdClip[0] != null)
+        if (GameController != null && GameController.GameCtrlAdClip[0] != null)
         {
             GameController.PlayAudioClip(0);
         }

@@ -32,12 +32,12 @@ public class SingleMapSelect : MonoBehaviour
 			GameController.SelectedMapCtrl = TheMapCtrl;
 		}
 
-		if(GameController.MapGuangBiao != null)
+		if(GameController != null && GameController.MapGuangBiao != null)
         {
 			GameController.MapGuangBiao.position = new Vector2(this.transform.position.x, this.transform.position.y);
 		}
 		
-		if (GameController.GameCtrlAdClip[0] != null)
+		if (GameController != null && GameController.GameCtrlAdClip[0] != null)
 		{
 			GameController.PlayAudioClip(0);
 		}

@@ -238,9 +238,13 @@ public class FightTests : Play
         Assert.Equal((50f, 290f), (foe.superShield, foe.hp));
         Assert.True(Is(foe, "idle"));
         Assert.Contains(foe.DefendEffect.effects, e => e.gameObject.activeSelf);
+        foe.tmpShield = 30;
+        foe.superShield = 100;
+        foe.BeenHurt(10, 50, 0, 1, 0.3f, 20, 0, 0, 5, 0, 0, 0.2f);
+        Assert.Equal((0f, 80f, 280f), (foe.tmpShield, foe.superShield, foe.hp));
         foe.superShield = 20;
         foe.BeenHurt(10, 50, 0, 1, 0.3f, 20, 0, 0, 5, 0, 0, 0.2f);
-        Assert.Equal((0f, 260f), (foe.superShield, foe.hp));
+        Assert.Equal((0f, 250f), (foe.superShield, foe.hp));
         Assert.True(Is(foe, "hurt"));
 
         Until(() => Is(foe, "idle"));

@@ -30,6 +30,8 @@ public class MainMenuTests : Play
     public void M2_ModeButtonShowsLoadingBarThenLoadsTheScene()
     {
         Load("Main");
+        int builds = 0;
+        SceneManager.Register("ClassicMode", () => { builds++; Scenes.BuildMatch(1); });
         SceneCtrl loader = Scenes.Loader;
         Scenes.Menu.LoadClassicMode();
         List<float> bar = new List<float>();
@@ -42,6 +44,8 @@ public class MainMenuTests : Play
         Assert.Equal(new[] { 0f, 0f, 0.3f, 0.6f }, bar);
         Assert.Equal(1f, loader.LoadingSlider.fillAmount);
         Assert.Equal("ClassicMode", SceneManager.activeScene);
+        Engine.Run(0.1f);
+        Assert.Equal(1, builds);
         Assert.Equal(1, Resources.unloadCalls);
         Assert.Equal(1, AssetBundle.unloadCalls);
     }

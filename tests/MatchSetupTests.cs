@@ -101,6 +101,11 @@ public class MatchSetupTests : Play
         game.ChooseTmpSelectChara(2);
         Engine.Frame();
         Assert.Equal(("", "None"), (game.SelectCharaName.text, game.SelectCharaDengJi.sprite.name));
+        // A button whose page has no control center has no GameCtrl: pressing it picks nothing.
+        Scenes.CharaButtons[0].GameController = null;
+        Scenes.CharaButtons[0].AddChara();
+        Engine.Frame();
+        Assert.Null(game.CharaIconBeenSelectedTeam2[2]);
     }
 
     [Fact]
