@@ -18,7 +18,7 @@ public class AtmAIChara : MonoBehaviour
     private float otherPosY;
     private float relativeY;
 
-    private int tmp;
+    private int randomNum;
     private int comRange;
 
 
@@ -49,9 +49,9 @@ public class AtmAIChara : MonoBehaviour
             {
                 comRange = 95;
             }
-            // The integer overload excludes the maximum, so tmp is 1..99; with comRange 95, about
-            // 95 of 99 steps pass.
-            tmp = Random.Range(1, 100);
+            // The integer overload excludes the maximum, so randomNum is 1..99; with comRange 95,
+            // about 95 of 99 steps pass.
+            randomNum = Random.Range(1, 100);
         }
     }
 
@@ -68,7 +68,7 @@ public class AtmAIChara : MonoBehaviour
             {
                 // comRange stays 0 until FixedUpdate runs with a known level, and then no press
                 // ever passes.
-                if (tmp <= comRange)
+                if (randomNum <= comRange)
                 {
 
                     if (other.GetComponent<bdChara>().ParentCharaCtrl.team != ParentCharaCtrl.team)

@@ -1562,7 +1562,7 @@ public class CharaCtrl : MonoBehaviour
     }
     private void CommonMpRecover()//角色的魔量普通回复
     {
-        AddMp((float)(mpRecoverRate * Time.deltaTime));
+        AddMp(mpRecoverRate * Time.deltaTime);
     }
 
     //角色
@@ -2617,25 +2617,25 @@ public class CharaCtrl : MonoBehaviour
             shieldSum = tmpShield + superShield;
 
             //攻防相关数据处理
-            float tmp = Mathf.Max(damage, breakDefence);//考虑到穿甲破坏防御的问题， 差额由计算得出 为破防戒指时 amplifyDefence=amplifyDefence；反之amplifyDefence=damage
+            float shieldDamage = Mathf.Max(damage, breakDefence);//考虑到穿甲破坏防御的问题， 差额由计算得出 为破防戒指时 amplifyDefence=amplifyDefence；反之amplifyDefence=damage
 
             if (shieldSum > 0.01f)
             {
-                if (shieldSum >= tmp)//部分伤害来源于盾防
+                if (shieldSum >= shieldDamage)//部分伤害来源于盾防
                 {
-                    if(tmpShield > tmp)
+                    if(tmpShield > shieldDamage)
                     {
-                        tmpShield -= tmp;
+                        tmpShield -= shieldDamage;
                     }
                     else
                     {
-                        superShield -= tmp - tmpShield;
+                        superShield -= shieldDamage - tmpShield;
                         tmpShield = 0;
                     }
 
                     // A hit the shield fully absorbs still costs 20% of that amount in hp.
                     // Absorbing 50 costs 10 hp.
-                    hp -= Mathf.Max(0.2f * tmp, 0);
+                    hp -= Mathf.Max(0.2f * shieldDamage, 0);
                 }
                 else//完全破防！！！
                 {
@@ -2782,23 +2782,23 @@ public class CharaCtrl : MonoBehaviour
                     if (hurtType == 1 || hurtType == 4)//游戏开发时 先安排默认1 作为受击打而飞的状态
                     {
                         //发射器击打的角色音效
-                        bool bl = false;
+                        bool isLaunched = false;
                         if(hurtType == 1)
                         {
                             if (CheckAnimationIsPlaying("hurtFly1") == 1 || CheckAnimationIsPlaying("hittenDown") == 1 || CheckAnimationIsPlaying("lieDown") == 1)
                             {
-                                bl = true;
+                                isLaunched = true;
                             }
                         }
                         else if(hurtType == 4)
                         {
                             if (CheckAnimationIsPlaying("lieDown") == 1)
                             {
-                                bl = true;
+                                isLaunched = true;
                             }
                         }
 
-                        if (bl == true)
+                        if (isLaunched == true)
                             {
                                 // Random.Range on integers excludes the top value, so 0 to 3 out
                                 // of 0 to 9 plays the sound 40% of the time.

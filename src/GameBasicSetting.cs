@@ -92,18 +92,8 @@ public class GameBasicSetting : MonoBehaviour
         int width = 1600;
         int height = 800;
 
-        int T;
-        if (isFullScreen < 1)
-        {
-            T = 0;
-        }
-        else
-        {
-            T = 1;
-        }
-
         //游戏设置面板里面的全屏-窗口预设选项
-        Screen.SetResolution(width, height, T != 0);
+        Screen.SetResolution(width, height, isFullScreen >= 1);
 
         SaveScreen(isFullScreen);
     }

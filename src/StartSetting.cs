@@ -15,19 +15,9 @@ public class StartSetting : MonoBehaviour
         int width = 1600;
         int height = 800;
 
-        int T;
         // Any value of 1 or more counts as fullscreen, and the raw value is saved unchanged.
-        if (isFullScreen < 1)
-        {
-            T = 0;
-        }
-        else
-        {
-            T = 1;
-        }
-
         //游戏设置面板里面的全屏-窗口预设选项
-        Screen.SetResolution(width, height, T != 0);
+        Screen.SetResolution(width, height, isFullScreen >= 1);
 
         SaveScreen(isFullScreen);   
     }
